@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+using System.Runtime.CompilerServices;
+
+[global::System.Serializable]
+public class DestroyMain : MonoBehaviour
+{
+	public DestroyMain()
+	{
+	}
+
+    public virtual void Start()
+	{
+	}
+
+    public virtual void Update()
+	{
+	}
+
+    public virtual void OnTriggerEnter(Collider bj)
+	{
+		object tag = bj.gameObject.transform.tag;
+		if (tag.Equals("Hurdle"))
+		{
+			UnityEngine.Object.Destroy(bj.gameObject);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+using System.Runtime.CompilerServices;
+
+[global::System.Serializable]
+public class DestroyPoint : MonoBehaviour
+{
+	public GameObject player;
+
+	public float distance;
+
+	public GameControl gameControl;
+
+	public DestroyPoint()
+	{
+	}
+
+    public virtual void Start()
+	{
+		Component component = GameObject.FindWithTag("GameController").GetComponent("GameControl");
+		this.gameControl = (GameControl)component;
+		this.player = this.gameControl.bikes_[PlayerPrefs.GetInt("Bike_Num", 0)];
+	}
+
+    public virtual void Update()
+	{
+		if (this.player != null)
+		{
+			if (!(this.gameObject.transform.position.z >= this.player.transform.position.z - this.distance))
+			{
+				UnityEngine.Object.Destroy(this.gameObject);
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
