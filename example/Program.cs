@@ -48,35 +48,34 @@ public static class Program
 		var rider = bike.biker_.gameObject;
 		for (int frame = 1; ; frame++)
 		{
-			float t = frame / 30f;
-			if (t == 0.5f)
+			if (frame == 15)
 				bike.anim.state = "Base Layer.drivestart";
-			if (t == 1.5f)
+			if (frame == 45)
 			{
 				bike.anim.state = "Base Layer.Blend Tree";
 				rider.SendMessage("IKEnable");
 			}
-			if (t == 4)
+			if (frame == 120)
 				Input.BeginTouch(1, 100, 60);
-			if (t == 4.2f)
+			if (frame == 126)
 				bike.anim.state = "Base Layer.Nitro";
-			if (t == 6)
+			if (frame == 180)
 			{
 				Input.EndTouch(1);
 				bike.anim.state = "Base Layer.Blend Tree";
 			}
-			if (bike.biker_.ammo_count > 0 && bike.biker_.ammo_count == 12 && rider.GetComponent<Animator>().state != "Base Layer.MotorbikeShoot")
+			if (bike.biker_.ammo_count == 12 && bike.anim_biker.state != "Base Layer.MotorbikeShoot")
 			{
 				Press("Button shoot_btn", hold: true);
-				rider.GetComponent<Animator>().state = "Base Layer.MotorbikeShoot";
+				bike.anim_biker.state = "Base Layer.MotorbikeShoot";
 			}
-			if (rider.GetComponent<Animator>().state == "Base Layer.MotorbikeShoot" && frame % 10 == 0 && bike.biker_.ammo_count > 9)
+			if (bike.anim_biker.state == "Base Layer.MotorbikeShoot" && frame % 10 == 0 && bike.biker_.ammo_count > 9)
 				rider.SendMessage("FireGun");
-			bool toWall = bike.biker_.ammo_count == 9 && t > 10;
+			bool toWall = bike.biker_.ammo_count == 9 && frame > 300;
 			Input.acceleration = new Vector3(toWall ? -1 : Steer(bike.transform.position), 0, 0);
 			Host.Frame();
 			if (frame % 30 == 0)
-				Console.WriteLine($"{t,3:F0}s  HUD {string.Join(" ", (Screen("km/h") ?? "Label -").Split(' ', '\n').Skip(1).Where(w => w != "")),-16} cash {PlayerPrefs.GetInt("Cash"),-4} ammo {bike.biker_.ammo_count,-2}  boost {bike.boost_amoutn,3:F0}  x {bike.transform.position.x,4:F1}  objects {Host.objects.Count}");
+				Console.WriteLine($"{frame / 30,3}s  HUD {string.Join(" ", (Screen("km/h") ?? "Label -").Split(' ', '\n').Skip(1).Where(w => w != "")),-16} cash {PlayerPrefs.GetInt("Cash"),-4} ammo {bike.biker_.ammo_count,-2}  boost {bike.boost_amoutn,3:F0}  x {bike.transform.position.x,4:F1}  objects {Host.objects.Count}");
 			if (Find<GameControl>().gameOver)
 				break;
 		}
