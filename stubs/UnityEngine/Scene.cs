@@ -102,8 +102,8 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public bool active { get => gameObject.active; set => gameObject.active = value; }
+		public string tag => gameObject.tag;
+		public bool active => gameObject.active;
 		public AudioSource audio => gameObject.audio;
 		public Rigidbody rigidbody => gameObject.rigidbody;
 
