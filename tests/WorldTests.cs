@@ -194,6 +194,16 @@ public class WorldTests : Game
 		Assert.Equal(bike.transform.position.z - 4, cam.position.z, 0.2);
 		Assert.True(cam.position.y > bike.transform.position.y && cam.eulerAngles.x > 0);
 		Assert.Equal(0, cam.eulerAngles.y, 0.1);
+		bike.anim.state = "Base Layer.drivestart";
+		Host.Run(3);
+		Assert.True(bike.rigidbody.velocity.z > 10);
+		Assert.Equal(bike.transform.position.z - 4, cam.position.z, 0.01);
+		bike.boost_amoutn = 50;
+		bike.anim.state = "Base Layer.Nitro";
+		Input.BeginTouch(1, 100, 60);
+		Host.Run(1);
+		Assert.True(bike.nos_[0].active);
+		Assert.Equal(bike.transform.position.z - 4.7f, cam.position.z, 0.01);
 	}
 
 	[Fact]

@@ -25,7 +25,9 @@ public class SmoothFollow : UnityEngine.MonoBehaviour
             return;
         var _wanted = this.target.position - UnityEngine.Vector3.forward * this.distance_set;
         _wanted.y = this.target.position.y + this.height;
-        this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, _wanted, this.damping * UnityEngine.Time.deltaTime);
+        var _pos = UnityEngine.Vector3.Lerp(this.transform.position, _wanted, this.damping * UnityEngine.Time.deltaTime);
+        _pos.z = _wanted.z;
+        this.transform.position = _pos;
         this.transform.LookAt(this.target.position);
     }
 
