@@ -111,7 +111,7 @@ public static class Program
 		Host.Frame();
 	}
 
-	static void Load(int level)
+	public static void Load(int level)
 	{
 		Application.LoadLevel(level);
 		Host.Frame();

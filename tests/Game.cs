@@ -12,11 +12,7 @@ public abstract class Game
 		Levels.Register();
 	}
 
-	protected static void Load(int level)
-	{
-		Application.LoadLevel(level);
-		Host.Frame();
-	}
+	protected static void Load(int level) => Program.Load(level);
 
 	protected static T Find<T>() where T : Component => Program.Find<T>();
 	protected static bool Drawn(string what) => GUI.drawn.Exists(d => d.what == what);
