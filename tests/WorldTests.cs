@@ -103,9 +103,13 @@ public class WorldTests : Game
 	public void G13_alongside_the_enemy_kicks_and_its_hit_knocks_the_player_down()
 	{
 		var bike = Ride();
+		bike.anim.state = "Base Layer.drivestart";
+		Host.Run(3);
 		var p = bike.transform.position;
-		var enemy = Put(spawn.enemyBikes[0], p.x + 1.2f, p.z + 1).GetComponent<EnemyBikerAI>();
-		Host.Frame();
+		// From further right it closes in and comes alongside.
+		var enemy = Put(spawn.enemyBikes[0], p.x + 3, p.z + 1).GetComponent<EnemyBikerAI>();
+		enemy.rigidbody.velocity = bike.rigidbody.velocity;
+		Host.Run(4);
 		Assert.Equal(1, enemy.anim.GetInteger("Hit"));
 		Assert.False(bike.game_over);
 		enemy.anim.state = "Base Layer.Kick1";

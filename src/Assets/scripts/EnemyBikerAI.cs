@@ -212,7 +212,7 @@ public class EnemyBikerAI : MonoBehaviour {
 				
 				if(gameObject.transform.position.x > player_.transform.position.x + 1.3f)
 				{
-					gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, new Vector3(player_.transform.position.x + 1.3f,gameObject.transform.position.y,player_.transform.position.z), 3*Time.deltaTime);
+					gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, new Vector3(player_.transform.position.x + 1.3f,gameObject.transform.position.y,player_.transform.position.z + 1), 3*Time.deltaTime);
 				}
 				else if(gameObject.transform.position.x <= player_.transform.position.x + 1.3f && gameObject.transform.position.x > player_.transform.position.x)
 				{
