@@ -78,8 +78,7 @@ public class BikerControl : MonoBehaviour
 
     public virtual GameObject GetTarget()
 	{
-		GameObject[] enemies = null;
-		enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		GameObject closest = null;
 		float closestDistance = float.PositiveInfinity;
 		Vector3 position = this.transform.position;
@@ -103,18 +102,7 @@ public class BikerControl : MonoBehaviour
 		{
 			return;
 		}
-		int resetX = 0;
-		Vector3 localPosition = this.gameObject.transform.localPosition;
-		localPosition.x = resetX;
-		this.gameObject.transform.localPosition = localPosition;
-		int resetY = 0;
-		Vector3 localPosition2 = this.gameObject.transform.localPosition;
-		localPosition2.y = resetY;
-		this.gameObject.transform.localPosition = localPosition2;
-		int resetZ = 0;
-		Vector3 localPosition3 = this.gameObject.transform.localPosition;
-		localPosition3.z = resetZ;
-		this.gameObject.transform.localPosition = localPosition3;
+		this.gameObject.transform.localPosition = Vector3.zero;
 	}
 
     public virtual void LateUpdate()

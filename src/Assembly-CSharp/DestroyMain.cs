@@ -21,8 +21,7 @@ public class DestroyMain : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider bj)
 	{
-		object tag = bj.gameObject.transform.tag;
-		if (tag.Equals("Hurdle"))
+		if (bj.gameObject.transform.tag.Equals("Hurdle"))
 		{
 			UnityEngine.Object.Destroy(bj.gameObject);
 		}

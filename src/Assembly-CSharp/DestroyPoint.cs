@@ -19,8 +19,7 @@ public class DestroyPoint : MonoBehaviour
 
     public virtual void Start()
 	{
-		Component component = GameObject.FindWithTag("GameController").GetComponent("GameControl");
-		this.gameControl = (GameControl)component;
+		this.gameControl = (GameControl)GameObject.FindWithTag("GameController").GetComponent("GameControl");
 		this.player = this.gameControl.bikes_[PlayerPrefs.GetInt("Bike_Num", 0)];
 	}
 

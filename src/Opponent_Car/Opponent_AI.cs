@@ -140,11 +140,9 @@ public class Opponent_AI : MonoBehaviour
 		rot.y = angle;                          
 		gameObject.transform.localEulerAngles = rot;
 		
-		int x =0;
-        gameObject.transform.eulerAngles = new Vector3(x,gameObject.transform.eulerAngles.y,gameObject.transform.eulerAngles.z);
+        gameObject.transform.eulerAngles = new Vector3(0,gameObject.transform.eulerAngles.y,gameObject.transform.eulerAngles.z);
         
-        int y =0;
-        gameObject.transform.eulerAngles = new Vector3(gameObject.transform.eulerAngles.x,gameObject.transform.eulerAngles.y,y);
+        gameObject.transform.eulerAngles = new Vector3(gameObject.transform.eulerAngles.x,gameObject.transform.eulerAngles.y,0);
 	   
 	}
 	

@@ -164,12 +164,9 @@ public class EnemyBikerAI : MonoBehaviour {
 	
 	public virtual void AI () {
 		
-		RaycastHit hit_region ;
-		hit_region = new RaycastHit();
-		RaycastHit hit_left ;
-		hit_left = new RaycastHit();
-		RaycastHit hit_mid ;
-		hit_mid = new RaycastHit();
+		RaycastHit hit_region = new RaycastHit();
+		RaycastHit hit_left = new RaycastHit();
+		RaycastHit hit_mid = new RaycastHit();
 		
 		Physics.Raycast(new Vector3(transform.position.x-1 , transform.position.y+1 , transform.position.z), Vector3.left, out hit_left, 100.00f);
 		
@@ -395,14 +392,12 @@ public class EnemyBikerAI : MonoBehaviour {
 		local_angles.y = current_y;
 		gameObject.transform.localEulerAngles = local_angles;
 		
-		var x_euler = 0;
 		Vector3 euler_x = gameObject.transform.eulerAngles;
-		euler_x.x = x_euler;
+		euler_x.x = 0;
 		gameObject.transform.eulerAngles = euler_x;
 		
-		var z_euler = 0;
 		Vector3 euler_z = gameObject.transform.eulerAngles;
-		euler_z.z = z_euler;
+		euler_z.z = 0;
 		gameObject.transform.eulerAngles = euler_z;
 	}
 	

@@ -30,18 +30,12 @@ public class BgScript_BikeSelect1 : MonoBehaviour
 
         if (!(road_[i].transform.position.x <= 0.02f))
         {
-            float position = road_[0].transform.position.x - Time.deltaTime * speed;
-            var vector = road_[0].transform.position;
-            float num;
-            vector.x = num = position;
-            Vector3 vector2;
-            road_[0].transform.position = vector2 = vector;
-            position = road_[1].transform.position.x - Time.deltaTime * speed;
-            vector = road_[1].transform.position;
-            float num2;
-            vector.x = num2 = position;
-            Vector3 vector3;
-            road_[1].transform.position = vector3 = vector;
+            var position = road_[0].transform.position;
+            position.x -= Time.deltaTime * speed;
+            road_[0].transform.position = position;
+            position = road_[1].transform.position;
+            position.x -= Time.deltaTime * speed;
+            road_[1].transform.position = position;
             return;
         }
 
@@ -54,12 +48,9 @@ public class BgScript_BikeSelect1 : MonoBehaviour
             i++;
         }
 
-        int num3 = 124;
-        var vector4 = road_[i].transform.position;
-        float num4;
-        vector4.x = num4 = num3;
-        Vector3 vector5;
-        road_[i].transform.position = vector5 = vector4;
+        var start = road_[i].transform.position;
+        start.x = 124;
+        road_[i].transform.position = start;
     }
 
     public virtual void Main()

@@ -178,12 +178,9 @@ public class BikeControl : MonoBehaviour
         meeter_.normal.textColor = new Color(0.74f, 0.16f, 0.34f);
         boost_btn.hover.textColor = Color.black;
         speed_ = norm_speed;
-        float num = 1.2f;
-        var key = rigidbody.velocity;
-        float value;
-        key.z = value = num;
-        Vector3 key2;
-        rigidbody.velocity = key2 = key;
+        var velocity = rigidbody.velocity;
+        velocity.z = 1.2f;
+        rigidbody.velocity = velocity;
         if (PlayerPrefs.GetInt("Sound", 0) == 0)
         {
             cheer.Play();
@@ -277,12 +274,9 @@ public class BikeControl : MonoBehaviour
                     speed_ = max_speed;
                     if (!help_bool)
                     {
-                        float num8 = tilt_max * key.x;
-                        var vector = gameObject.transform.eulerAngles;
-                        float num9;
-                        vector.z = num9 = num8;
-                        Vector3 vector2;
-                        gameObject.transform.eulerAngles = vector2 = vector;
+                        var angles = gameObject.transform.eulerAngles;
+                        angles.z = tilt_max * key.x;
+                        gameObject.transform.eulerAngles = angles;
                     }
 
                     wheel_back.brakeTorque = 0;
@@ -373,13 +367,9 @@ public class BikeControl : MonoBehaviour
                         speed_ = norm_speed;
                         if (!help_bool)
                         {
-                            float num14 = (tilt_max + 10) * key.x;
-                            var vector4 = gameObject.transform.eulerAngles;
-                            float num15;
-                            vector4.z = num15 = num14;
-                            Vector3 vector5;
-                            gameObject.transform.eulerAngles =
-                                vector5 = vector4;
+                            var angles = gameObject.transform.eulerAngles;
+                            angles.z = (tilt_max + 10) * key.x;
+                            gameObject.transform.eulerAngles = angles;
                         }
 
                         anim.SetFloat("speed", 0);
@@ -407,36 +397,22 @@ public class BikeControl : MonoBehaviour
 
                         if (!help_bool)
                         {
-                            float num2 = tilt_max * key.x;
-                            var vector3 = gameObject.transform.eulerAngles;
-                            float num12;
-                            vector3.z = num12 = num2;
-                            Vector3 vector6;
-                            gameObject.transform.eulerAngles =
-                                vector6 = vector3;
+                            var angles = gameObject.transform.eulerAngles;
+                            angles.z = tilt_max * key.x;
+                            gameObject.transform.eulerAngles = angles;
                         }
                     }
                 }
 
-                int num17 = 180;
-                var vector7 = transform.eulerAngles;
-                float num18;
-                vector7.y = num18 = num17;
-                Vector3 vector8;
-                transform.eulerAngles = vector8 = vector7;
-                float x = gameObject.transform.position.x +
-                          Time.deltaTime * a.x / 5;
-                float num19;
-                var vector9 = gameObject.transform.position;
-                vector9.x = num19 = x;
-                Vector3 vector10;
-                gameObject.transform.position = vector10 = vector9;
-                float num20 = Mathf.Clamp(gameObject.transform.position.x, 0.05f, 14.7f);
-                var vector11 = gameObject.transform.position;
-                float num21;
-                vector11.x = num21 = num20;
-                Vector3 vector12;
-                gameObject.transform.position = vector12 = vector11;
+                var heading = transform.eulerAngles;
+                heading.y = 180;
+                transform.eulerAngles = heading;
+                var position = gameObject.transform.position;
+                position.x = gameObject.transform.position.x + Time.deltaTime * a.x / 5;
+                gameObject.transform.position = position;
+                position = gameObject.transform.position;
+                position.x = Mathf.Clamp(gameObject.transform.position.x, 0.05f, 14.7f);
+                gameObject.transform.position = position;
             }
         }
     }
@@ -713,8 +689,7 @@ public class BikeControl : MonoBehaviour
             Touch touch = Input.GetTouch(i);
 
             bool flag = false;
-            Vector2 position = default(Vector2);
-            position = touch.position;
+            Vector2 position = touch.position;
             position.y = Screen.height - position.y;
             if (touchZone.Contains(position))
             {
@@ -778,8 +753,7 @@ public class BikeControl : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i);
             bool flag = false;
-            Vector2 position = default(Vector2);
-            position = touch.position;
+            Vector2 position = touch.position;
             position.y = Screen.height - position.y;
             if (StunttouchZone.Contains(position))
             {

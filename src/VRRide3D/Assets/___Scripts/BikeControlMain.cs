@@ -12,12 +12,9 @@ public class BikeControlMain : MonoBehaviour
 
     public virtual void Update()
     {
-        float num = gameObject.transform.position.z + Time.deltaTime * 30;
-        var vector = gameObject.transform.position;
-        float num2;
-        vector.z = num2 = num;
-        Vector3 vector2;
-        gameObject.transform.position = vector2 = vector;
+        var position = gameObject.transform.position;
+        position.z += Time.deltaTime * 30;
+        gameObject.transform.position = position;
     }
 
     public virtual void Main()
