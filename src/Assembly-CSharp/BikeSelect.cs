@@ -1,10 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
-using Boo.Lang.Runtime;
-using System.Runtime.CompilerServices;
-using System.Collections.Generic;
 using System.Collections;
 
 [global::System.Serializable]
@@ -70,7 +65,7 @@ public class BikeSelect : MonoBehaviour
 		AdsManager.SharedObject().ShowBanner();
 		AdsManager.SharedObject().ShowHeyzapInterstitial();
 		PlayerPrefs.SetInt("Bike_Num", 0);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", (object)0), 1);
+		PlayerPrefs.SetInt("BikeLock" + 0, 1);
 		if (PlayerPrefs.GetInt("Sound", 0) == 0)
 		{
 			this.objsound_.audio.Play();
@@ -99,7 +94,7 @@ public class BikeSelect : MonoBehaviour
 		{
 			if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 			{
-				this.gameObject.SendMessage("ButtonPressed", (object)"Back To Main");
+				this.gameObject.SendMessage("ButtonPressed", "Back To Main");
 			}
 			this.StartCoroutine_Auto(this.loadPre());
 		}
@@ -110,7 +105,7 @@ public class BikeSelect : MonoBehaviour
 		BikeSelect.AutoResize(this.Swidth, this.Sheight);
 		if (this.load_)
 		{
-			GUI.DrawTexture(new Rect((float)(this.Swidth / 2 - this.loading_.width / 2), (float)(this.Sheight - this.loading_.height - 20), (float)this.loading_.width, (float)this.loading_.height), this.loading_);
+			GUI.DrawTexture(new Rect(this.Swidth / 2 - this.loading_.width / 2, this.Sheight - this.loading_.height - 20, this.loading_.width, this.loading_.height), this.loading_);
 		}
 		else
 		{
@@ -138,10 +133,10 @@ public class BikeSelect : MonoBehaviour
 				this.biker_[PlayerPrefs.GetInt("Bike_Num", 0)].transform.position = this.pos_1;
 				iTween.MoveTo(this.biker_[PlayerPrefs.GetInt("Bike_Num", 0)], this.pos_, 4f);
 			}
-			GUI.Label(new Rect((float)(this.Swidth - 223 - 10), 60f, 223f, 67f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("Cash", 0).ToString()), this.cash_);
-			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("BikeLock", (object)PlayerPrefs.GetInt("Bike_Num", 0)), 0) == 0)
+			GUI.Label(new Rect(this.Swidth - 223 - 10, 60f, 223f, 67f), PlayerPrefs.GetInt("Cash", 0).ToString(), this.cash_);
+			if (PlayerPrefs.GetInt("BikeLock" + PlayerPrefs.GetInt("Bike_Num", 0), 0) == 0)
 			{
-				GUI.DrawTexture(new Rect((float)(this.Swidth / 2 - this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2), 100f, (float)this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width, (float)this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].height), this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)]);
+				GUI.DrawTexture(new Rect(this.Swidth / 2 - this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2, 100f, this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].width, this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)].height), this.title_locked[PlayerPrefs.GetInt("Bike_Num", 0)]);
 				if (GUI.Button(new Rect(this.Swidth * 0.89f, this.Sheight * 0.86f, this.Swidth * 0.06f, this.Sheight * 0.12f), string.Empty, this.buy_))
 				{
 					if (PlayerPrefs.GetInt("Sound", 0) == 0)
@@ -157,7 +152,7 @@ public class BikeSelect : MonoBehaviour
 							this.audio.Play();
 						}
 						PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash", 0) - this.price_[PlayerPrefs.GetInt("Bike_Num", 0)]);
-						PlayerPrefs.SetInt(RuntimeServices.op_Addition("BikeLock", (object)PlayerPrefs.GetInt("Bike_Num", 0)), 1);
+						PlayerPrefs.SetInt("BikeLock" + PlayerPrefs.GetInt("Bike_Num", 0), 1);
 					}
 					else if (PlayerPrefs.GetInt("Sound", 0) == 0)
 					{
@@ -166,13 +161,13 @@ public class BikeSelect : MonoBehaviour
 					}
 					if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 					{
-						this.gameObject.SendMessage("ButtonPressed", (object)"Buy");
+						this.gameObject.SendMessage("ButtonPressed", "Buy");
 					}
 				}
 			}
 			else
 			{
-				GUI.DrawTexture(new Rect((float)(this.Swidth / 2 - this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2), 100f, (float)this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width, (float)this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].height), this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)]);
+				GUI.DrawTexture(new Rect(this.Swidth / 2 - this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width / 2, 100f, this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].width, this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)].height), this.title_unlocked[PlayerPrefs.GetInt("Bike_Num", 0)]);
 				if (GUI.Button(new Rect(this.Swidth * 0.89f, this.Sheight * 0.86f, this.Swidth * 0.06f, this.Sheight * 0.12f), string.Empty, this.play_))
 				{
 					if (PlayerPrefs.GetInt("Sound", 0) == 0)
@@ -183,7 +178,7 @@ public class BikeSelect : MonoBehaviour
 					this.load_ = true;
 					if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 					{
-						this.gameObject.SendMessage("ButtonPressed", (object)"Play Button");
+						this.gameObject.SendMessage("ButtonPressed", "Play Button");
 					}
 					this.StartCoroutine_Auto(this.loadNext());
 				}
@@ -197,7 +192,7 @@ public class BikeSelect : MonoBehaviour
 				}
 				if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
 				{
-					this.gameObject.SendMessage("ButtonPressed", (object)"Back To Main");
+					this.gameObject.SendMessage("ButtonPressed", "Back To Main");
 				}
 				this.StartCoroutine_Auto(this.loadPre());
 			}
@@ -219,7 +214,7 @@ public class BikeSelect : MonoBehaviour
 
 	public static void AutoResize(int screenWidth, int screenHeight)
 	{
-		Vector2 scale = new Vector2(Screen.width / UnityBuiltins.parseFloat(screenWidth), Screen.height / UnityBuiltins.parseFloat(screenHeight));
+		Vector2 scale = new Vector2(Screen.width / (float)screenWidth, Screen.height / (float)screenHeight);
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1f));
 	}
 

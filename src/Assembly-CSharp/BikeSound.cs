@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [global::System.Serializable]
 public class BikeSound : MonoBehaviour

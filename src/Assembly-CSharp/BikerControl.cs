@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
-using System.Runtime.CompilerServices;
 
 [global::System.Serializable]
 public class BikerControl : MonoBehaviour
@@ -47,7 +44,7 @@ public class BikerControl : MonoBehaviour
 
     public virtual void OnAnimatorIK()
 	{
-		if ((bool)this.animator)
+		if (this.animator)
 		{
 			if (this.ik_)
 			{

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
-using System.Runtime.CompilerServices;
 
 [global::System.Serializable]
 public class DestroyPoint : MonoBehaviour

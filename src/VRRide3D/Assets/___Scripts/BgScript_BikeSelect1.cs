@@ -1,9 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
-using Array = System.Array;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class BgScript_BikeSelect1 : MonoBehaviour

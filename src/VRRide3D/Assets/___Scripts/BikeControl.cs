@@ -1,12 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
-using Object = UnityEngine.Object;
-using Random = System.Random;
 
 [Serializable]
 public class BikeControl : MonoBehaviour
@@ -486,8 +480,8 @@ public class BikeControl : MonoBehaviour
 
     public static void AutoResize(int screenWidth, int screenHeight)
     {
-        Vector2 vector = new Vector2(Screen.width / UnityBuiltins.parseFloat(screenWidth),
-            Screen.height / UnityBuiltins.parseFloat(screenHeight));
+        Vector2 vector = new Vector2(Screen.width / (float)screenWidth,
+            Screen.height / (float)screenHeight);
         GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(vector.x, vector.y, 1f));
     }
 

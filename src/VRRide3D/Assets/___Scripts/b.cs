@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class b : MonoBehaviour
