@@ -16,11 +16,11 @@ public class DestroyMain : MonoBehaviour
 	{
 	}
 
-    public virtual void OnTriggerEnter(Collider bj)
+    public virtual void OnTriggerEnter(Collider obj)
 	{
-		if (bj.gameObject.transform.tag.Equals("Hurdle"))
+		if (obj.gameObject.transform.tag.Equals("Hurdle"))
 		{
-			UnityEngine.Object.Destroy(bj.gameObject);
+			UnityEngine.Object.Destroy(obj.gameObject);
 		}
 	}
 

@@ -146,10 +146,10 @@ public class GameControl : MonoBehaviour
     {
 		GUI.DrawTexture(new Rect(0,0,Swidth, Sheight),gameover_bg);
 		
-		float distanec_covered = (bikes_[PlayerPrefs.GetInt("Bike_Num")].transform.position.z/200);
+		float distance_covered = (bikes_[PlayerPrefs.GetInt("Bike_Num")].transform.position.z/200);
 		
 		GUI.Label (new Rect(Swidth/2,Sheight*0.405f,300,100), string.Empty+(PlayerPrefs.GetFloat("HighScore")).ToString("F0")+" km",textStyle);
-		GUI.Label (new Rect(Swidth/2,Sheight*0.4702f,300,100), string.Empty+(distanec_covered).ToString("F0")+" km",textStyle);
+		GUI.Label (new Rect(Swidth/2,Sheight*0.4702f,300,100), string.Empty+(distance_covered).ToString("F0")+" km",textStyle);
 		
 		if(GUI.Button(new Rect(Swidth*0.32f, Sheight*0.55f, Swidth*0.14f, Sheight*0.12f),string.Empty,retry_btn))
 		{

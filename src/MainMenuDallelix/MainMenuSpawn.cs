@@ -16,7 +16,7 @@ public class MainMenuSpawn : MonoBehaviour
 
     public virtual void Start () 
     {
-		InvokeRepeating("sapwn_obj", 1, time);
+		InvokeRepeating("spawn_obj", 1, time);
 	}
 	
 	public virtual void Update () 
@@ -24,7 +24,7 @@ public class MainMenuSpawn : MonoBehaviour
 
 	}
 	
-	public virtual void sapwn_obj()
+	public virtual void spawn_obj()
 	{
 		if(index < cars.Length-1)
 		index++;

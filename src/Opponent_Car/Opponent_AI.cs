@@ -111,10 +111,10 @@ public class Opponent_AI : MonoBehaviour
 	
 	public virtual void LineChange()
 	{
-		float angle1 = Mathf.Lerp(gameObject.transform.position.x,des_x, Time.deltaTime* 0.2f);
-		Vector3 newrot = gameObject.transform.position; 
-		newrot.x = angle1;
-		gameObject.transform.position = newrot;
+		float new_x = Mathf.Lerp(gameObject.transform.position.x,des_x, Time.deltaTime* 0.2f);
+		Vector3 pos = gameObject.transform.position; 
+		pos.x = new_x;
+		gameObject.transform.position = pos;
 		
 		cur_x = gameObject.transform.position.x;
 		

@@ -156,21 +156,21 @@ public class EnemyBikerAI : MonoBehaviour {
 		}
 		else if(gameObject.transform.position.z > player_.transform.position.z + 2)
 		{
-			float t_ = gameObject.transform.position.z - player_.transform.position.z;
-			norm_speed = player_control.norm_speed - Mathf.Clamp(t_ , 0 , player_control.norm_speed) ;
+			float ahead = gameObject.transform.position.z - player_.transform.position.z;
+			norm_speed = player_control.norm_speed - Mathf.Clamp(ahead , 0 , player_control.norm_speed) ;
 			norm_speed = Mathf.Clamp(norm_speed , 40, player_control.norm_speed) ;
 		}	
 	}
 	
 	public virtual void AI () {
 		
-		RaycastHit hit_region = new RaycastHit();
+		RaycastHit hit_right = new RaycastHit();
 		RaycastHit hit_left = new RaycastHit();
 		RaycastHit hit_mid = new RaycastHit();
 		
 		Physics.Raycast(new Vector3(transform.position.x-1 , transform.position.y+1 , transform.position.z), Vector3.left, out hit_left, 100.00f);
 		
-		Physics.Raycast(new Vector3(transform.position.x+1 , transform.position.y+1 , transform.position.z), Vector3.right, out hit_region, 100.00f);
+		Physics.Raycast(new Vector3(transform.position.x+1 , transform.position.y+1 , transform.position.z), Vector3.right, out hit_right, 100.00f);
 		
 		Physics.Raycast(new Vector3(transform.position.x  , transform.position.y+1 , transform.position.z+2), Vector3.forward, out hit_mid, 1500.00f);
 		Debug.DrawRay (new Vector3(transform.position.x,transform.position.y+1, transform.position.z+2), Vector3.forward*1500, Color.green);
@@ -183,7 +183,7 @@ public class EnemyBikerAI : MonoBehaviour {
 			ai_timer = 3;
 			ai_timer2 = 2;
 			
-			if(hit_region.distance < 2)
+			if(hit_right.distance < 2)
 			{
 				left_ = true;
 				right_ = false;

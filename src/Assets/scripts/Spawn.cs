@@ -24,7 +24,7 @@ public class EnemySpawn : MonoBehaviour {
 	public float ab_timer;
 	
 	public virtual void Start () {
-		InvokeRepeating("sapwn_obj",0 , time);
+		InvokeRepeating("spawn_obj",0 , time);
 		StartCoroutine(playerselect());		
 	}
 	
@@ -79,12 +79,12 @@ public class EnemySpawn : MonoBehaviour {
 			
 		}
 		else {
-			CancelInvoke("sapwn_obj");
+			CancelInvoke("spawn_obj");
 		}
 	}
 	
 	
-	public virtual void sapwn_obj (){
+	public virtual void spawn_obj (){
 		if(index < cars.Length - 1)
 			index++;
 		else
@@ -107,22 +107,22 @@ public class EnemySpawn : MonoBehaviour {
 		count_++;
 	}
 	private int index;
-	private int index2;
+	private int bike_index;
 	
 	public virtual IEnumerator InsEnemy (){
 		
 		yield return new WaitForSeconds(1);
 		
-		GameObject[] count = GameObject.FindGameObjectsWithTag("EnemyBike");
+		GameObject[] bikes = GameObject.FindGameObjectsWithTag("EnemyBike");
 		
-		if(count.Length < 4)
+		if(bikes.Length < 4)
 		{
-			if(index2 < enemyBikes.Length - 1)
-				index2++;
+			if(bike_index < enemyBikes.Length - 1)
+				bike_index++;
 			else
-				index2 = 0;
+				bike_index = 0;
 			
-			GameObject obj_spawn = (GameObject)Instantiate(enemyBikes[index2],gameObject.transform.position,Quaternion.identity);
+			GameObject obj_spawn = (GameObject)Instantiate(enemyBikes[bike_index],gameObject.transform.position,Quaternion.identity);
 			obj_spawn.name = obj_spawn.name + string.Empty + count_;
 			count_++;
 		}

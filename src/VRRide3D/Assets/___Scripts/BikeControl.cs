@@ -232,8 +232,8 @@ public class BikeControl : MonoBehaviour
         }
         else
         {
-            StuntButoon();
-            FireButoon();
+            StuntButton();
+            FireButton();
             if (!audio.isPlaying && !game_over && !help_bool)
             {
                 audio.Play();
@@ -242,16 +242,16 @@ public class BikeControl : MonoBehaviour
             float magnitude = rigidbody.velocity.magnitude;
             magnitude *= 3.6f;
             speed_cur = magnitude;
-            var key = Input.acceleration * 2;
-            if (!(key.sqrMagnitude <= 1))
+            var tilt = Input.acceleration * 2;
+            if (!(tilt.sqrMagnitude <= 1))
             {
-                key.Normalize();
+                tilt.Normalize();
             }
 
-            key.x = !(magnitude >= 120)
-                ? key.x * magnitude / norm_speed * 1.5f
-                : key.x * 0.5f * (magnitude / norm_speed) * 1.5f;
-            a.x = Mathf.Round(key.x * 100);
+            tilt.x = !(magnitude >= 120)
+                ? tilt.x * magnitude / norm_speed * 1.5f
+                : tilt.x * 0.5f * (magnitude / norm_speed) * 1.5f;
+            a.x = Mathf.Round(tilt.x * 100);
             if (anim.GetBool("crash"))
             {
                 wheel_back.brakeTorque = 4000;
@@ -269,7 +269,7 @@ public class BikeControl : MonoBehaviour
                     if (!help_bool)
                     {
                         var angles = gameObject.transform.eulerAngles;
-                        angles.z = tilt_max * key.x;
+                        angles.z = tilt_max * tilt.x;
                         gameObject.transform.eulerAngles = angles;
                     }
 
@@ -362,7 +362,7 @@ public class BikeControl : MonoBehaviour
                         if (!help_bool)
                         {
                             var angles = gameObject.transform.eulerAngles;
-                            angles.z = (tilt_max + 10) * key.x;
+                            angles.z = (tilt_max + 10) * tilt.x;
                             gameObject.transform.eulerAngles = angles;
                         }
 
@@ -392,7 +392,7 @@ public class BikeControl : MonoBehaviour
                         if (!help_bool)
                         {
                             var angles = gameObject.transform.eulerAngles;
-                            angles.z = tilt_max * key.x;
+                            angles.z = tilt_max * tilt.x;
                             gameObject.transform.eulerAngles = angles;
                         }
                     }
@@ -459,21 +459,21 @@ public class BikeControl : MonoBehaviour
                 GUI.DrawTexture(new Rect(50, Sheight - help_1.height, help_1.width, help_1.height), help_1);
             }
 
-            float num = gameObject.transform.position.z / 200;
+            float km = gameObject.transform.position.z / 200;
             if (!(speed_cur >= speed_))
             {
                 GUI.Label(new Rect(Swidth / 2 + 40, Sheight - 240, 205, 42),
-                    speed_cur.ToString("F0") + " km/h \n  " + num.ToString("F0") + " km", meeter_);
+                    speed_cur.ToString("F0") + " km/h \n  " + km.ToString("F0") + " km", meeter_);
             }
             else
             {
                 GUI.Label(new Rect(Swidth / 2 + 40, Sheight - 240, 205, 42),
-                    speed_.ToString("F0") + " km/h \n  " + num.ToString("F0") + " km", meeter_);
+                    speed_.ToString("F0") + " km/h \n  " + km.ToString("F0") + " km", meeter_);
             }
 
-            if (!(num <= PlayerPrefs.GetFloat("HighScore", 0)))
+            if (!(km <= PlayerPrefs.GetFloat("HighScore", 0)))
             {
-                PlayerPrefs.SetFloat("HighScore", num);
+                PlayerPrefs.SetFloat("HighScore", km);
             }
         }
     }
@@ -511,8 +511,8 @@ public class BikeControl : MonoBehaviour
         if (cash == 100)
         {
             cash_time = 2;
-            int num = PlayerPrefs.GetInt("Cash", 0);
-            num += 100;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 100;
             showcash_anim.SendMessage("PlayAnimation", 0);
             if (PlayerPrefs.GetInt("Help", 0) == 0)
             {
@@ -521,25 +521,25 @@ public class BikeControl : MonoBehaviour
                 help_bool = false;
             }
 
-            PlayerPrefs.SetInt("Cash", num);
+            PlayerPrefs.SetInt("Cash", total);
         }
 
         if (cash == 10)
         {
             cash_time = 2;
-            int num2 = PlayerPrefs.GetInt("Cash", 0);
-            num2 += 10;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 10;
             showcash_anim10.SendMessage("PlayAnimation", 0);
-            PlayerPrefs.SetInt("Cash", num2);
+            PlayerPrefs.SetInt("Cash", total);
         }
 
         if (cash == 15)
         {
             cash_time = 2;
-            int num3 = PlayerPrefs.GetInt("Cash", 0);
-            num3 += 15;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 15;
             showcash_anim15.SendMessage("PlayAnimation", 0);
-            PlayerPrefs.SetInt("Cash", num3);
+            PlayerPrefs.SetInt("Cash", total);
         }
     }
 
@@ -675,22 +675,22 @@ public class BikeControl : MonoBehaviour
         }
     }
 
-    public virtual void FireButoon()
+    public virtual void FireButton()
     {
         int touchCount = Input.touchCount;
         for (int i = 0; i < touchCount; i++)
         {
             Touch touch = Input.GetTouch(i);
 
-            bool flag = false;
+            bool inZone = false;
             Vector2 position = touch.position;
             position.y = Screen.height - position.y;
             if (touchZone.Contains(position))
             {
-                flag = true;
+                inZone = true;
             }
 
-            if (flag && (lastFingerId == -1 || lastFingerId != touch.fingerId))
+            if (inZone && (lastFingerId == -1 || lastFingerId != touch.fingerId))
             {
                 lastFingerId = touch.fingerId;
                 if (!(tapTimeWindow <= 0))
@@ -740,21 +740,21 @@ public class BikeControl : MonoBehaviour
             120 * ratio.x);
     }
 
-    public virtual void StuntButoon()
+    public virtual void StuntButton()
     {
         int touchCount = Input.touchCount;
         for (int i = 0; i < touchCount; i++)
         {
             Touch touch = Input.GetTouch(i);
-            bool flag = false;
+            bool inZone = false;
             Vector2 position = touch.position;
             position.y = Screen.height - position.y;
             if (StunttouchZone.Contains(position))
             {
-                flag = true;
+                inZone = true;
             }
 
-            if (flag && (StuntlastFingerId == -1 || StuntlastFingerId != touch.fingerId))
+            if (inZone && (StuntlastFingerId == -1 || StuntlastFingerId != touch.fingerId))
             {
                 StuntlastFingerId = touch.fingerId;
                 if (!(StunttapTimeWindow <= 0))
