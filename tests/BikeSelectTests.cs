@@ -11,7 +11,7 @@ public class BikeSelectTests : Game
 	}
 
 	[Fact]
-	public void B1_start_shows_ads_unlocks_bike_0_plays_music_and_slides_it_in()
+	public void Start_shows_ads_unlocks_bike_0_plays_music_and_slides_it_in()
 	{
 		var select = Select();
 		Assert.True(Logged("Ads: banner") && Logged("Ads: Heyzap interstitial") && Logged("Analytics: screen 1"));
@@ -24,7 +24,7 @@ public class BikeSelectTests : Game
 	}
 
 	[Fact]
-	public void B2_left_and_right_browse_the_bikes_with_cash_and_title()
+	public void Left_and_right_browse_the_bikes_with_cash_and_title()
 	{
 		PlayerPrefs.SetInt("Cash", 250);
 		var select = Select();
@@ -45,7 +45,7 @@ public class BikeSelectTests : Game
 	}
 
 	[Fact]
-	public void B3_buy_takes_the_price_only_when_it_is_below_the_cash()
+	public void Buy_takes_the_price_only_when_it_is_below_the_cash()
 	{
 		PlayerPrefs.SetInt("Cash", 400);
 		var select = Select();
@@ -65,7 +65,7 @@ public class BikeSelectTests : Game
 	}
 
 	[Fact]
-	public void B4_play_shows_loading_then_loads_GamePlay()
+	public void Play_shows_loading_then_loads_GamePlay()
 	{
 		Select();
 		Program.Press("Button play_");
@@ -77,7 +77,7 @@ public class BikeSelectTests : Game
 	}
 
 	[Fact]
-	public void B5_back_button_and_escape_go_back_to_the_main_menu()
+	public void Back_button_and_escape_go_back_to_the_main_menu()
 	{
 		Select();
 		Program.Press("Button back_");
@@ -91,7 +91,7 @@ public class BikeSelectTests : Game
 	}
 
 	[Fact]
-	public void B6_background_roads_scroll_and_the_one_at_zero_sends_the_other_to_124()
+	public void Background_roads_scroll_and_the_one_at_zero_sends_the_other_to_124()
 	{
 		Select();
 		var bg = Find<BgScript_BikeSelect1>();

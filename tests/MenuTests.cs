@@ -7,7 +7,7 @@ public class MenuTests : Game
 	static GameObject[] MenuCars() => Host.objects.Where(o => o.GetComponent<Opponent_AI_Main>()).ToArray();
 
 	[Fact]
-	public void M1_MainMenuSpawn_makes_the_next_car_every_time_seconds_from_one_second_on()
+	public void MainMenuSpawn_makes_the_next_car_every_time_seconds_from_one_second_on()
 	{
 		Load(0);
 		Host.Run(0.9f);
@@ -20,7 +20,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M2_menu_car_drives_picks_the_free_lane_and_steers_into_it()
+	public void Menu_car_drives_picks_the_free_lane_and_steers_into_it()
 	{
 		Load(0);
 		var car = Put(Find<MainMenuSpawn>().cars[0], 0, -100).GetComponent<Opponent_AI_Main>();
@@ -36,7 +36,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M2_menu_car_stops_when_it_hits_the_player_and_is_over_a_second_later()
+	public void Menu_car_stops_when_it_hits_the_player_and_is_over_a_second_later()
 	{
 		Load(0);
 		var car = Put(Find<MainMenuSpawn>().cars[1], 0, 0).GetComponent<Opponent_AI_Main>();
@@ -50,7 +50,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M3_menu_bike_moves_forward_30_units_a_second()
+	public void Menu_bike_moves_forward_30_units_a_second()
 	{
 		Load(0);
 		var bike = Find<BikeControlMain>().transform;

@@ -5,7 +5,7 @@ using Xunit;
 public class RideTests : Game
 {
 	[Fact]
-	public void G1_start_activates_the_chosen_bike_plays_music_and_aims_the_camera()
+	public void Start_activates_the_chosen_bike_plays_music_and_aims_the_camera()
 	{
 		Ride(1);
 		var control = Find<GameControl>();
@@ -15,7 +15,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G2_escape_or_the_pause_button_pause_and_escape_or_resume_go_on()
+	public void Escape_or_the_pause_button_pause_and_escape_or_resume_go_on()
 	{
 		Ride();
 		var control = Find<GameControl>();
@@ -35,7 +35,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G2_pause_retry_rides_again_and_pause_menu_goes_to_level_0()
+	public void Pause_retry_rides_again_and_pause_menu_goes_to_level_0()
 	{
 		Ride();
 		var control = Find<GameControl>();
@@ -51,7 +51,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G3_hud_while_riding_then_one_interstitial_and_the_game_over_popup()
+	public void HUD_while_riding_then_one_interstitial_and_the_game_over_popup()
 	{
 		var bike = Ride();
 		var control = Find<GameControl>();
@@ -72,7 +72,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G4_once_started_the_bike_drives_to_its_speed_tilts_within_the_road_and_shows_speed_and_km()
+	public void Once_started_the_bike_drives_to_its_speed_tilts_within_the_road_and_shows_speed_and_km()
 	{
 		var bike = Ride();
 		Host.Frame();
@@ -97,7 +97,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G5_a_touch_on_the_boost_zone_spends_boost_for_max_speed_and_nitro()
+	public void A_touch_on_the_boost_zone_spends_boost_for_max_speed_and_nitro()
 	{
 		var bike = Ride();
 		bike.anim.state = "Base Layer.drivestart";
@@ -119,7 +119,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G5_a_boost_pickup_adds_35_up_to_100()
+	public void A_boost_pickup_adds_35_up_to_100()
 	{
 		var bike = Ride();
 		Put(spawn.bost_nos[0], 7, bike.transform.position.z);
@@ -132,7 +132,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G6_each_stunt_from_the_stunt_zone_pays_10()
+	public void Each_stunt_from_the_stunt_zone_pays_10()
 	{
 		var bike = Ride();
 		for (int stunt = 1; stunt <= 2; stunt++)
@@ -151,7 +151,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G7_punch_and_kick_hit_an_enemy_bike_on_that_side_for_100()
+	public void Punch_and_kick_hit_an_enemy_bike_on_that_side_for_100()
 	{
 		var bike = Ride();
 		Program.Press("Button punch_btn");
@@ -174,7 +174,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G7_shoot_needs_ammo_and_an_ammo_pickup_gives_12()
+	public void Shoot_needs_ammo_and_an_ammo_pickup_gives_12()
 	{
 		var bike = Ride();
 		Assert.False(Drawn("Button shoot_btn"));
@@ -187,7 +187,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G8_a_car_close_by_pays_15_once_per_2_seconds_and_100_in_a_stunt()
+	public void A_car_close_by_pays_15_once_per_2_seconds_and_100_in_a_stunt()
 	{
 		var bike = Ride();
 		Box("Car", "Enemy", 8.5f, bike.transform.position.z);
@@ -204,7 +204,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G9_a_side_wall_crashes_the_bike_in_slow_motion_and_is_game_over_4_seconds_later()
+	public void A_side_wall_crashes_the_bike_in_slow_motion_and_is_game_over_4_seconds_later()
 	{
 		var bike = Ride();
 		var control = Find<GameControl>();
@@ -223,7 +223,7 @@ public class RideTests : Game
 	}
 
 	[Fact]
-	public void G9_touching_a_hurdle_is_game_over_at_once()
+	public void Touching_a_hurdle_is_game_over_at_once()
 	{
 		var bike = Ride();
 		Box("Hurdle", "Hurdle", 7, bike.transform.position.z);

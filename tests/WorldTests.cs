@@ -5,7 +5,7 @@ using Xunit;
 public class WorldTests : Game
 {
 	[Fact]
-	public void G10_with_IK_on_the_rider_aims_at_the_nearest_enemy_ahead_and_fires_at_it()
+	public void With_IK_on_the_rider_aims_at_the_nearest_enemy_ahead_and_fires_at_it()
 	{
 		var biker = Ride().biker_;
 		float z = biker.transform.position.z;
@@ -32,7 +32,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G11_a_bullet_flies_to_its_target_or_straight_on()
+	public void A_bullet_flies_to_its_target_or_straight_on()
 	{
 		var biker = Ride().biker_;
 		var car = Put(spawn.cars[0], 12, 30).GetComponent<Opponent_AI>();
@@ -48,7 +48,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G12_spawner_sends_cars_enemy_bikes_and_pickups_ahead_of_the_player()
+	public void Spawner_sends_cars_enemy_bikes_and_pickups_ahead_of_the_player()
 	{
 		Load(2);
 		var spawn = Find<EnemySpawn>();
@@ -67,7 +67,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G12_spawner_keeps_to_four_enemy_bikes_and_stops_at_game_over()
+	public void Spawner_keeps_to_four_enemy_bikes_and_stops_at_game_over()
 	{
 		Load(2);
 		for (int i = 0; i < 4; i++)
@@ -81,7 +81,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G13_enemy_bike_is_faster_behind_slower_ahead_steers_away_and_stands_still_at_game_over()
+	public void Enemy_bike_is_faster_behind_slower_ahead_steers_away_and_stands_still_at_game_over()
 	{
 		var bike = Ride();
 		float z = bike.transform.position.z;
@@ -100,7 +100,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G13_alongside_the_enemy_kicks_and_its_hit_knocks_the_player_down()
+	public void Alongside_the_enemy_kicks_and_its_hit_knocks_the_player_down()
 	{
 		var bike = Ride();
 		bike.anim.state = "Base Layer.drivestart";
@@ -120,7 +120,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G13_a_bullet_downs_the_enemy_bike_for_100_and_it_is_destroyed_0_8_s_later()
+	public void A_bullet_downs_the_enemy_bike_for_100_and_it_is_destroyed_0_8_s_later()
 	{
 		var bike = Ride();
 		var enemy = Put(spawn.enemyBikes[0], 12, 40).GetComponent<EnemyBikerAI>();
@@ -136,7 +136,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G14_hit_events_set_and_clear_hit()
+	public void Hit_events_set_and_clear_hit()
 	{
 		Ride();
 		var hit = Put(spawn.enemyBikes[0], 12, 40).GetComponent<EnemyBikerAI>().hit_bike;
@@ -150,7 +150,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G15_traffic_car_drives_below_40_and_explodes_on_the_third_bullet()
+	public void Traffic_car_drives_below_40_and_explodes_on_the_third_bullet()
 	{
 		var bike = Ride();
 		var car = Put(spawn.cars[0], 12, 40).GetComponent<Opponent_AI>();
@@ -171,7 +171,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G15_traffic_car_stops_for_the_player_and_brakes_silent_at_game_over()
+	public void Traffic_car_stops_for_the_player_and_brakes_silent_at_game_over()
 	{
 		var bike = Ride();
 		var car = Put(spawn.cars[1], 7, bike.transform.position.z).GetComponent<Opponent_AI>();
@@ -189,7 +189,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G16_the_camera_follows_distance_set_behind_and_above_its_target()
+	public void The_camera_follows_distance_set_behind_and_above_its_target()
 	{
 		var bike = Ride();
 		var cam = Find<GameControl>().cam_.transform;
@@ -211,7 +211,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G17_the_road_copies_itself_ahead_of_the_camera_and_goes_100_behind_it()
+	public void The_road_copies_itself_ahead_of_the_camera_and_goes_100_behind_it()
 	{
 		Ride();
 		var roads = Host.objects.Where(o => o.GetComponent<CreatRoad>()).ToArray();
@@ -225,7 +225,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G18_what_falls_distance_behind_the_player_is_destroyed()
+	public void What_falls_distance_behind_the_player_is_destroyed()
 	{
 		float z = Ride().transform.position.z;
 		var near = Put(spawn.cars[0], 12, z - 15);
@@ -235,7 +235,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G19_a_hurdle_in_the_destroy_trigger_is_destroyed()
+	public void A_hurdle_in_the_destroy_trigger_is_destroyed()
 	{
 		Ride();
 		var trigger = Find<DestroyMain>().transform.position;
@@ -246,7 +246,7 @@ public class WorldTests : Game
 	}
 
 	[Fact]
-	public void G20_wheels_spin_and_the_shadow_follows_its_active_bike()
+	public void Wheels_spin_and_the_shadow_follows_its_active_bike()
 	{
 		var bike = Ride();
 		var car = Put(spawn.cars[0], 12, 40).GetComponent<Opponent_AI>();
