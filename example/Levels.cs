@@ -148,8 +148,8 @@ public static class Levels
 		var creat = road.AddComponent<CreatRoad>();
 		creat.road_ = road;
 		creat.init_ = road.transform.position;
-		Box(Child(road, "WallLeft", -0.5f), 1, 4, 23.44677f).gameObject.tag = "SideHurdle";
-		Box(Child(road, "WallRight", 15.25f), 1, 4, 23.44677f).gameObject.tag = "SideHurdle";
+		Box(Child(road, "WallLeft", -0.5f), 1, 4, creat.inc_).gameObject.tag = "SideHurdle";
+		Box(Child(road, "WallRight", 15.25f), 1, 4, creat.inc_).gameObject.tag = "SideHurdle";
 
 		var spawn = Obj("EnemySpawn", 7, Road, 60).AddComponent<EnemySpawn>();
 		spawn.game_control = control;
