@@ -402,10 +402,10 @@ public class BikeControl : MonoBehaviour
                 heading.y = 180;
                 transform.eulerAngles = heading;
                 var position = gameObject.transform.position;
-                position.x = gameObject.transform.position.x + Time.deltaTime * a.x / 5;
+                position.x += Time.deltaTime * a.x / 5;
                 gameObject.transform.position = position;
                 position = gameObject.transform.position;
-                position.x = Mathf.Clamp(gameObject.transform.position.x, 0.05f, 14.7f);
+                position.x = Mathf.Clamp(position.x, 0.05f, 14.7f);
                 gameObject.transform.position = position;
             }
         }
